@@ -179,7 +179,7 @@ namespace MIVOBEX
         internal static decimal CheckUpdates(ref string strx, out string MasaustuVersiyonDurumu)
         {
             decimal guncelmiSurum = new decimal(0);
-            XmlTextReader xmlReader = new XmlTextReader("https://updates.example/Files/TORMEVIO/TORMEVIO.xml");
+            XmlTextReader xmlReader = new XmlTextReader(clsTools.GuncellemeAdresi);
             xmlReader.XmlResolver = null;
             string version_1 = "";
             string version_2 = "";

@@ -107,6 +107,8 @@ namespace MIVOBEX
 
         public static string Com { get; set; }
 
+        public static string GuncellemeAdresi { get; set; }
+
         public static string BankaKodu = "10205";
 
         public static string BankaHesabi = "0000000";
