@@ -9,7 +9,9 @@ port=${1:-/tmp/mivobex-printer}
 out=${2:-/tmp/mivobex-printer.txt}
 gcc -shared -fPIC -O2 -o "$dir/ptyshim.so" "$dir/ptyshim.c" -ldl
 socat -u PTY,link="$port",rawer OPEN:"$out",creat,append &
+echo $! >> /tmp/mivobex-standins.pids
 for _ in $(seq 50); do [ -e "$port" ] && break; sleep 0.1; done
 # Holding the pty open keeps socat going after the program closes the port.
 sleep infinity 3<>"$port" &
+echo $! >> /tmp/mivobex-standins.pids
 echo "printer stand-in: $port -> $out"
