@@ -48,36 +48,36 @@ namespace MIVOBEX
             // 
             // btnSevkiyatHazirla
             // 
-            this.btnSevkiyatHazirla.Location = new Point(10, 20);
+            this.btnSevkiyatHazirla.Location = new Point(10, 10);
             this.btnSevkiyatHazirla.Name = "btnSevkiyatHazirla";
-            this.btnSevkiyatHazirla.Size = new Size(220, 50);
+            this.btnSevkiyatHazirla.Size = new Size(220, 45);
             this.btnSevkiyatHazirla.TabIndex = 0;
             this.btnSevkiyatHazirla.Text = "SEVKİYAT HAZIRLA";
             this.btnSevkiyatHazirla.Click += new EventHandler(this.btnSevkiyatHazirla_Click);
             // 
             // btnTeslimat
             // 
-            this.btnTeslimat.Location = new Point(10, 80);
+            this.btnTeslimat.Location = new Point(10, 65);
             this.btnTeslimat.Name = "btnTeslimat";
-            this.btnTeslimat.Size = new Size(220, 50);
+            this.btnTeslimat.Size = new Size(220, 45);
             this.btnTeslimat.TabIndex = 1;
             this.btnTeslimat.Text = "TESLİMAT";
             this.btnTeslimat.Click += new EventHandler(this.btnTeslimat_Click);
             // 
             // btnSevkiyatListesi
             // 
-            this.btnSevkiyatListesi.Location = new Point(10, 140);
+            this.btnSevkiyatListesi.Location = new Point(10, 120);
             this.btnSevkiyatListesi.Name = "btnSevkiyatListesi";
-            this.btnSevkiyatListesi.Size = new Size(220, 50);
+            this.btnSevkiyatListesi.Size = new Size(220, 45);
             this.btnSevkiyatListesi.TabIndex = 2;
             this.btnSevkiyatListesi.Text = "SEVKİYAT LİSTESİ";
             this.btnSevkiyatListesi.Click += new EventHandler(this.btnSevkiyatListesi_Click);
             // 
             // btnTeslimatListesi
             // 
-            this.btnTeslimatListesi.Location = new Point(10, 200);
+            this.btnTeslimatListesi.Location = new Point(10, 175);
             this.btnTeslimatListesi.Name = "btnTeslimatListesi";
-            this.btnTeslimatListesi.Size = new Size(220, 50);
+            this.btnTeslimatListesi.Size = new Size(220, 45);
             this.btnTeslimatListesi.TabIndex = 3;
             this.btnTeslimatListesi.Text = "TESLİMAT LİSTESİ";
             this.btnTeslimatListesi.Click += new EventHandler(this.btnTeslimatListesi_Click);
