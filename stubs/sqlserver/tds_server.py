@@ -160,8 +160,6 @@ class TdsHandler(socketserver.StreamRequestHandler):
             try:
                 self.gonder(self.cevap(tip, veri))
             except Exception as ex:
-                if tip == 0x10:
-                    raise
                 self.gonder(error(str(ex)))
 
     def cevap(self, tip, veri):
