@@ -55,7 +55,7 @@ namespace MIVOBEX.Tests
         /// <summary>Points the wireless stand-in at one adapter with this level in dBm.</summary>
         protected static void Kablosuz(string seviye)
         {
-            string dosya = Path.GetTempFileName();
+            string dosya = Path.Combine(Path.GetTempPath(), "mivobex-wireless");
             File.WriteAllText(dosya, "Inter-| sta-|   Quality\n face | tus | link level noise\n  wlan0: 0000   54.  " + seviye + ".  -256   0 0 0 0 0  0\n");
             Environment.SetEnvironmentVariable("OPENNETCF_WIRELESS", dosya);
         }
