@@ -28,6 +28,9 @@ namespace System.Data.SqlServerCe
     public class SqlCeConnection
     {
         internal readonly SqliteConnection Sqlite;
+        // SQLite keeps the file open while a command made on it holds a prepared statement, and SQL CE's
+        // Close releases the file: so Close disposes the commands made on this connection.
+        internal readonly List<SqliteCommand> Komutlar = new List<SqliteCommand>();
         readonly string dosya;
 
         public SqlCeConnection(string connectionString)
@@ -48,11 +51,17 @@ namespace System.Data.SqlServerCe
                 Sqlite.Open();
                 // A new database file is made from the schema that ships beside it (data/LANRERO.sql).
                 string sema = Path.ChangeExtension(dosya, ".sql");
-                return yeni && File.Exists(sema) ? new SqliteCommand(File.ReadAllText(sema), Sqlite).ExecuteNonQuery() : 0;
+                if (!yeni || !File.Exists(sema)) return 0;
+                using (SqliteCommand komut = new SqliteCommand(File.ReadAllText(sema), Sqlite)) return komut.ExecuteNonQuery();
             });
         }
 
-        public void Close() { Sqlite.Close(); }
+        public void Close()
+        {
+            Komutlar.ForEach(komut => komut.Dispose());
+            Komutlar.Clear();
+            Sqlite.Close();
+        }
 
         public SqlCeTransaction BeginTransaction() { return new SqlCeTransaction(SqlCeException.Sar(Sqlite.BeginTransaction)); }
 
@@ -83,6 +92,7 @@ namespace System.Data.SqlServerCe
         public SqlCeCommand(string commandText, SqlCeConnection connection, SqlCeTransaction transaction)
         {
             komut = new SqliteCommand(commandText, connection.Sqlite, transaction == null ? null : transaction.Sqlite);
+            connection.Komutlar.Add(komut);
             Parameters = new SqlCeParameterCollection(komut);
         }
 
@@ -120,10 +130,12 @@ namespace System.Data.SqlServerCe
         public void Insert(SqlCeUpdatableRecord record)
         {
             List<int> sira = Enumerable.Range(0, kolonlar.Length).Where(i => record.Atandi[i]).ToList();
-            SqliteCommand komut = new SqliteCommand(string.Format("insert into {0} ({1}) values ({2})", tablo,
-                string.Join(", ", sira.Select(i => kolonlar[i])), string.Join(", ", sira.Select(i => "@p" + i))), baglanti);
-            foreach (int i in sira) komut.Parameters.AddWithValue("@p" + i, record.Degerler[i]);
-            SqlCeException.Sar(komut.ExecuteNonQuery);
+            using (SqliteCommand komut = new SqliteCommand(string.Format("insert into {0} ({1}) values ({2})", tablo,
+                string.Join(", ", sira.Select(i => kolonlar[i])), string.Join(", ", sira.Select(i => "@p" + i))), baglanti))
+            {
+                foreach (int i in sira) komut.Parameters.AddWithValue("@p" + i, record.Degerler[i]);
+                SqlCeException.Sar(komut.ExecuteNonQuery);
+            }
         }
     }
 
