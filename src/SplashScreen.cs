@@ -57,15 +57,15 @@ namespace MIVOBEX
         /// </param>
         protected override void OnPaint(PaintEventArgs e)
         {
-            Font font = new Font("Arial", 10, FontStyle.Bold);
-
             // The background image is loaded once and reused by all later paints.
             if (backgroundBmp == null)
                 backgroundBmp = (Bitmap)global::MIVOBEX.Properties.Resources.ResourceManager.GetObject("AraYuz");
 
             e.Graphics.DrawImage(backgroundBmp, 0, 0);
 
-            e.Graphics.DrawString(_msg + _nkt, font, new SolidBrush(Color.Red), 75, 75);
+            using (Font font = new Font("Arial", 10, FontStyle.Bold))
+            using (SolidBrush brush = new SolidBrush(Color.Red))
+                e.Graphics.DrawString(_msg + _nkt, font, brush, 75, 75);
         }
 
 
@@ -91,12 +91,16 @@ namespace MIVOBEX
             this.Invalidate();
             this.Update();
             this.Refresh();
-            Graphics g = this.CreateGraphics();
-            g.DrawRectangle(new Pen(Color.Black), new Rectangle(65, 95, barwidth, 12));
+            using (Graphics g = this.CreateGraphics())
+            using (Pen pen = new Pen(Color.Black))
+            using (SolidBrush brush = new SolidBrush(Color.Black))
+            {
+                g.DrawRectangle(pen, new Rectangle(65, 95, barwidth, 12));
 
-            // Width scales 122 by the percentage, e.g. 50 gives 61; values above 100 run past the
-            // outline.
-            g.FillRectangle(new SolidBrush(Color.Black), new Rectangle(65, 95, ((barwidth * percentage) / 100), 12));
+                // Width scales 122 by the percentage, e.g. 50 gives 61; values above 100 run past the
+                // outline.
+                g.FillRectangle(brush, new Rectangle(65, 95, ((barwidth * percentage) / 100), 12));
+            }
         }
     }
 }

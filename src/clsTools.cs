@@ -392,8 +392,9 @@ namespace MIVOBEX
             }
             catch (Exception e)
             {
-                SqlCeException E1 = (SqlCeException)e;
-                string Hata = E1.Message;
+                SqlCeException E1 = e as SqlCeException;
+                string Hata = e.Message;
+                throw;
             }
             finally
             {
@@ -516,7 +517,7 @@ namespace MIVOBEX
             }
             catch (Exception ex)
             {
-                SqlCeException Exsqlce = (SqlCeException)ex;
+                SqlCeException Exsqlce = ex as SqlCeException;
                 sonuc = 0;
             }
             finally
@@ -554,7 +555,7 @@ namespace MIVOBEX
             catch (Exception ex)
             {
                 sonuc = 0;
-                SqlCeException Exsqlce = (SqlCeException)ex;
+                SqlCeException Exsqlce = ex as SqlCeException;
             }
             finally
             {
@@ -596,7 +597,7 @@ namespace MIVOBEX
             }
             catch (Exception ex)
             {
-                SqlCeException Exsqlce = (SqlCeException)ex;
+                SqlCeException Exsqlce = ex as SqlCeException;
                 sonuc = false;
                 if (trans != null) { trans.Rollback(); }
             }

@@ -57,11 +57,20 @@ namespace MIVOBEX
 
 
             // Any type other than the two enum values sends nothing and still reports OK.
-            if (nereden == FisTipi.Teslimat)
-                Port.WriteLine(TeslimatFisi(fisID));
+            try
+            {
+                if (nereden == FisTipi.Teslimat)
+                    Port.WriteLine(TeslimatFisi(fisID));
 
-            else if (nereden == FisTipi.Tahsilat)
-                Port.WriteLine(TahsilatFisi2(fisID));
+                else if (nereden == FisTipi.Tahsilat)
+                    Port.WriteLine(TahsilatFisi2(fisID));
+            }
+            catch
+            {
+                // A receipt that cannot be built or written still releases the port for the next print.
+                Port.Close();
+                throw;
+            }
 
 
             try
@@ -72,7 +81,7 @@ namespace MIVOBEX
             catch (Exception ex) { return "Yazıcı portu kapatılırken bir sorun oluştu. Sebep:" + ex.Message; }
 
 
-            // Callers compare against this literal; every failure path returns a message instead.
+            // Callers compare against this literal; a port failure returns a message instead.
             return "OK";
         }
 

@@ -122,6 +122,9 @@ namespace MIVOBEX.SevkiyatIslemi
 
         private void menuItem3_Click(object sender, EventArgs e)
         {
+            // An empty list, or the grid's new-row line, has no customer at the current row.
+            if (dataGrid1.CurrentCell.RowNumber >= sevkiyatCarileri.Count)
+                return;
             var soruKutusu = new frmMessagaBox(frmMessagaBox.gelisTipi.Soru_YES_NO,
                 $"{clsTools.Veri_Getir_String(dataGrid1, 3)}\nTahsilatı güncellenecektir.");
             if (soruKutusu.ShowDialog() == DialogResult.Yes)
@@ -143,6 +146,8 @@ namespace MIVOBEX.SevkiyatIslemi
 
         private void menuItem5_Click(object sender, EventArgs e)
         {
+            if (dataGrid1.CurrentCell.RowNumber >= sevkiyatCarileri.Count)
+                return;
             // Printing uses the selected grid row, with no confirmation prompt.
             TeslimatCarileri teslimatCarileri = sevkiyatCarileri[dataGrid1.CurrentCell.RowNumber];
             clsYazdir.Ornekle.FisYazdir(teslimatCarileri.fis_id, clsYazdir.FisTipi.Tahsilat);
@@ -150,6 +155,8 @@ namespace MIVOBEX.SevkiyatIslemi
 
         private void menuItem6_Click(object sender, EventArgs e)
         {
+            if (dataGrid1.CurrentCell.RowNumber >= sevkiyatCarileri.Count)
+                return;
             TeslimatCarileri teslimatCarileri = sevkiyatCarileri[dataGrid1.CurrentCell.RowNumber];
             clsYazdir.Ornekle.FisYazdir(teslimatCarileri.fis_id, clsYazdir.FisTipi.Teslimat);
         }

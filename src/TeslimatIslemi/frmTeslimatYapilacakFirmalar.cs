@@ -167,7 +167,10 @@ namespace MIVOBEX.TeslimatIslemi
 
         void CariGetir(int p)
         {
-            // First throws if no customer has this fis_id.
+            // An empty grid gives fis_id 0, which no customer has.
+            if (!sevkiyatCarileri.Any(x => x.fis_id == p._ToIntegerR()))
+                return;
+
             if (sevkiyatCarileri.First(x => x.fis_id == p._ToIntegerR()).teslim_edildi)
             {
                 new frmMessagaBox(frmMessagaBox.gelisTipi.Uyari, "Okutulan carinin sevkiyatı tamamlanmıştır.").ShowDialog();

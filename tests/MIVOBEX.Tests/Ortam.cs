@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -58,6 +59,23 @@ namespace MIVOBEX.Tests
             string dosya = Path.Combine(Path.GetTempPath(), "mivobex-wireless");
             File.WriteAllText(dosya, "Inter-| sta-|   Quality\n face | tus | link level noise\n  wlan0: 0000   54.  " + seviye + ".  -256   0 0 0 0 0  0\n");
             Environment.SetEnvironmentVariable("OPENNETCF_WIRELESS", dosya);
+        }
+
+        [DllImport("libc")]
+        static extern int readlink(string yol, byte[] hedef, int boyut);
+
+        /// <summary>Where a symbolic link points, or "" when yol is no link.</summary>
+        protected static string Hedef(string yol)
+        {
+            byte[] hedef = new byte[4096];
+            int uzunluk = readlink(yol, hedef, hedef.Length);
+            return uzunluk > 0 ? Encoding.UTF8.GetString(hedef, 0, uzunluk) : "";
+        }
+
+        /// <summary>How many files this process holds open whose path ends with son (from /proc/self/fd).</summary>
+        protected static int AcikDosya(string son)
+        {
+            return Directory.GetFiles("/proc/self/fd").Count(fd => Hedef(fd).EndsWith(son));
         }
 
         /// <summary>The labels the printer stand-in receives while islem runs, ^FH hex decoded.</summary>

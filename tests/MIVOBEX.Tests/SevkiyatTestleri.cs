@@ -40,6 +40,7 @@ namespace MIVOBEX.Tests
             Assert.Equal(2L, Yerel("select count(*) from urun where satir_id = 1001"));
             Assert.Equal(10.0, Convert.ToDouble(Yerel("select miktar from urun where satir_id = 1002 and lot_no = ''")));
             Assert.Equal("ÖZ KEBAP SALONU", Yerel("select unvan from cari where fis_id = 101"));
+            Assert.Equal(0, AcikDosya("/data/LANRERO.sdf"));
         }
 
         [Fact]

@@ -52,6 +52,11 @@ namespace MIVOBEX.Tests
             Ekran.Sec(frm, Satir(frm, 103));
             Ekran.Calistir(() => Ekran.Tikla(frm, "menuItem1"), f => Ekran.Tikla(f, "menuItem4"), Ekran.Cevap());
             Assert.Equal("Tüm sevkiyatlar tamamlanmıştır.", Ekran.Mesajlar.Single());
+
+            // With the finished ones hidden again the grid is empty, and BAŞLA finds no customer.
+            Ekran.Calistir(() => Ekran.Alan<CheckBox>(frm, "chkYuklemesiTamamlananKaldirilsin").CheckState = CheckState.Checked, Ekran.Cevap());
+            Ekran.Calistir(() => Ekran.Tikla(frm, "menuItem1"));
+            Assert.Empty(Ekran.Mesajlar);
         }
 
         [Fact]
@@ -113,6 +118,10 @@ namespace MIVOBEX.Tests
             Assert.Equal(1L, Sunucu("SELECT COUNT(*) FROM LANRERO_001_FSATIR WHERE SAIT_TESLIM_EDILDI = 1"));
             Assert.Equal(0L, Yerel("select count(*) from cari"));
             Assert.Equal(0L, Yerel("select count(*) from urun"));
+
+            // The emptied list has no row for TAHSİLAT or either print.
+            Ekran.Calistir(() => { foreach (string menu in new[] { "menuItem3", "menuItem5", "menuItem6" }) Ekran.Tikla(frm, menu); });
+            Assert.Empty(Ekran.Mesajlar);
         }
 
         [Fact]
@@ -170,8 +179,10 @@ namespace MIVOBEX.Tests
             });
             Assert.False(sonuc);
             Assert.Equal(0L, Yerel("select count(*) from cari where ziyaret = 1"));
-            // An engine error reaches MyConnect as SqlCeException, which it turns into an empty table.
-            Assert.Equal(0, MyConnect.Instance.CeExecuteReader("select * from yok").Rows.Count);
+            // A failed query reaches the caller, not an empty table it would take for no rows.
+            Assert.Throws<System.Data.SqlServerCe.SqlCeException>(() => MyConnect.Instance.CeExecuteReader("select * from yok"));
+            // A NULL decimal result gives 0.
+            Assert.Equal(0m, MyConnect.Instance.CeExecuteScalar_Decimal("select sum(nakit) from cari where fis_id = 0"));
         }
     }
 }

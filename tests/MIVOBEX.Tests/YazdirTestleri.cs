@@ -35,6 +35,9 @@ namespace MIVOBEX.Tests
                 Assert.Contains(beklenen, tahsilat);
 
             Assert.Equal("OK", clsYazdir.Ornekle.FisYazdir(101, clsYazdir.FisTipi.Tahsilat));
+            // A customer that is not on the device fails the receipt, and the port is closed all the same.
+            Assert.Throws<ArgumentOutOfRangeException>(() => clsYazdir.Ornekle.FisYazdir(999, clsYazdir.FisTipi.Teslimat));
+            Assert.Equal(0, AcikDosya(Hedef(clsTools.Com)));
             clsTools.Com = "/yok/yazici";
             Assert.StartsWith("Mobil yazıcı portu açılamadı! Sebep:", clsYazdir.Ornekle.FisYazdir(101, clsYazdir.FisTipi.Tahsilat));
         }

@@ -74,74 +74,81 @@ WHERE FB.TUR = 7 AND FB.LOGO_KAYIT_ID > 0 AND TESLIM_EDILDI = 0 ORDER BY 2", cls
             MyConnect.Instance.CeExecuteNonQuery("delete from urun");
             MyConnect.Instance.CeExecuteNonQuery("delete from cari");
             SqlCeConnection Connection = new SqlCeConnection(clsTools.MyConnect);
-            Connection.Open();
-            SqlCeCommand Command = Connection.CreateCommand();
-            Command.CommandText = "select * from cari";
-            SqlCeResultSet rSet = Command.ExecuteResultSet(ResultSetOptions.Scrollable | ResultSetOptions.Updatable);
-            SqlCeUpdatableRecord record = rSet.CreateRecord();
-            // One record object is reused for every insert, so every column must be set on each
-            // pass. Column 0 is left unset because it is the table's own id.
-            foreach (SevkiyataGidilecekler kayit in kayitlar)
+            try
             {
-                //fis_id
-                record.SetInt32(1, kayit.sId._ToIntegerR());
-                //cari_id
-                record.SetInt32(2, kayit.CariID);
-                //unvan
-                record.SetString(3, kayit.Aciklama);
-                //bakiye
-                record.SetDecimal(4, kayit.Bakiye);
-                //nakit
-                record.SetDecimal(5, 0);
-                //bankKodu
-                record.SetString(6, clsTools.BankaKodu);
-                //hesapKodu
-                record.SetString(7, clsTools.BankaHesabi);
-                //kredi_karti
-                record.SetDecimal(8, 0);
-                //cek_no
-                record.SetString(9, "");
-                //cek_tarih
-                record.SetDateTime(10, DateTime.Now);
-                //cek_vade_tarih
-                record.SetDateTime(11, DateTime.Now);
-                //cek_tutar
-                record.SetDecimal(12, 0);
-                //teslim_edildi
-                record.SetBoolean(13, false);
-                rSet.Insert(record);
+                Connection.Open();
+                SqlCeCommand Command = Connection.CreateCommand();
+                Command.CommandText = "select * from cari";
+                SqlCeResultSet rSet = Command.ExecuteResultSet(ResultSetOptions.Scrollable | ResultSetOptions.Updatable);
+                SqlCeUpdatableRecord record = rSet.CreateRecord();
+                // One record object is reused for every insert, so every column must be set on each
+                // pass. Column 0 is left unset because it is the table's own id.
+                foreach (SevkiyataGidilecekler kayit in kayitlar)
+                {
+                    //fis_id
+                    record.SetInt32(1, kayit.sId._ToIntegerR());
+                    //cari_id
+                    record.SetInt32(2, kayit.CariID);
+                    //unvan
+                    record.SetString(3, kayit.Aciklama);
+                    //bakiye
+                    record.SetDecimal(4, kayit.Bakiye);
+                    //nakit
+                    record.SetDecimal(5, 0);
+                    //bankKodu
+                    record.SetString(6, clsTools.BankaKodu);
+                    //hesapKodu
+                    record.SetString(7, clsTools.BankaHesabi);
+                    //kredi_karti
+                    record.SetDecimal(8, 0);
+                    //cek_no
+                    record.SetString(9, "");
+                    //cek_tarih
+                    record.SetDateTime(10, DateTime.Now);
+                    //cek_vade_tarih
+                    record.SetDateTime(11, DateTime.Now);
+                    //cek_tutar
+                    record.SetDecimal(12, 0);
+                    //teslim_edildi
+                    record.SetBoolean(13, false);
+                    rSet.Insert(record);
+                }
+                Command.CommandText = "select * from urun";
+                rSet = Command.ExecuteResultSet(ResultSetOptions.Scrollable | ResultSetOptions.Updatable);
+                record = rSet.CreateRecord();
+
+                // The join to lots yields one row per lot. A line with no lot gets LT.ID 0 and stays a
+                // single row; its quantity then comes from the line itself.
+                string sorguIcin = string.Format(@"select FS.BASLIK_ID, FS.ID, REPLACE(MZ.ACIKLAMASI, 'DONDURULMUŞ DANA DÖNER ', ''), ISNULL(LT.ID, 0), LT.LOT_NO, LT.MIKTAR, FS.MIKTAR from LANRERO_{0}_FSATIR AS FS LEFT OUTER JOIN LANRERO_{0}_MALZEME AS MZ ON FS.ITEM_ID = MZ.ID 
+    LEFT OUTER JOIN LANRERO_{0}_SERILOT AS LT ON FS.ID = LT.SATIR_ID WHERE FS.BASLIK_ID IN ({1})", clsTools.User.firmaBilgileri.FirmaKodu, string.Join(",", kayitlar.Select(x => x.sId._ToIntegerR().ToString()).ToList().ToArray()));
+
+                foreach (DataRow row in MyConnect.Instance.ExecuteReader(clsTools.YouConnect, sorguIcin, CommandType.Text, new KomutArgumanlari_[0]).Rows)
+                {
+                    //fis_id
+                    record.SetInt32(1, row[0]._ToIntegerR());
+                    //satir_id
+                    record.SetInt32(2, row[1]._ToIntegerR());
+                    //urun
+                    record.SetString(3, row[2]._ToString());
+                    //lot_no, miktar
+                    if (row[3]._ToIntegerR() > 0)
+                    {
+                        record.SetString(4, row[4]._ToString());
+                        record.SetDecimal(5, row[5]._ToDecimalR());
+                    }
+                    else
+                    {
+                        record.SetString(4, "");
+                        record.SetDecimal(5, row[6]._ToDecimalR());
+                    }
+                    //teslim_edildi
+                    record.SetInt32(6, 0);
+                    rSet.Insert(record);
+                }
             }
-            Command.CommandText = "select * from urun";
-            rSet = Command.ExecuteResultSet(ResultSetOptions.Scrollable | ResultSetOptions.Updatable);
-            record = rSet.CreateRecord();
-
-            // The join to lots yields one row per lot. A line with no lot gets LT.ID 0 and stays a
-            // single row; its quantity then comes from the line itself.
-            string sorguIcin = string.Format(@"select FS.BASLIK_ID, FS.ID, REPLACE(MZ.ACIKLAMASI, 'DONDURULMUŞ DANA DÖNER ', ''), ISNULL(LT.ID, 0), LT.LOT_NO, LT.MIKTAR, FS.MIKTAR from LANRERO_{0}_FSATIR AS FS LEFT OUTER JOIN LANRERO_{0}_MALZEME AS MZ ON FS.ITEM_ID = MZ.ID 
-LEFT OUTER JOIN LANRERO_{0}_SERILOT AS LT ON FS.ID = LT.SATIR_ID WHERE FS.BASLIK_ID IN ({1})", clsTools.User.firmaBilgileri.FirmaKodu, string.Join(",", kayitlar.Select(x => x.sId._ToIntegerR().ToString()).ToList().ToArray()));
-
-            foreach (DataRow row in MyConnect.Instance.ExecuteReader(clsTools.YouConnect, sorguIcin, CommandType.Text, new KomutArgumanlari_[0]).Rows)
+            finally
             {
-                //fis_id
-                record.SetInt32(1, row[0]._ToIntegerR());
-                //satir_id
-                record.SetInt32(2, row[1]._ToIntegerR());
-                //urun
-                record.SetString(3, row[2]._ToString());
-                //lot_no, miktar
-                if (row[3]._ToIntegerR() > 0)
-                {
-                    record.SetString(4, row[4]._ToString());
-                    record.SetDecimal(5, row[5]._ToDecimalR());
-                }
-                else
-                {
-                    record.SetString(4, "");
-                    record.SetDecimal(5, row[6]._ToDecimalR());
-                }
-                //teslim_edildi
-                record.SetInt32(6, 0);
-                rSet.Insert(record);
+                Connection.Close();
             }
         }
 
