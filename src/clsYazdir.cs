@@ -63,7 +63,7 @@ namespace MIVOBEX
                     Port.WriteLine(TeslimatFisi(fisID));
 
                 else if (nereden == FisTipi.Tahsilat)
-                    Port.WriteLine(TahsilatFisi2(fisID));
+                    Port.WriteLine(TahsilatFisi(fisID));
             }
             catch
             {
@@ -140,7 +140,7 @@ namespace MIVOBEX
         /// The id is looked up through the same customer query as deliveries, so payment amounts
         /// and balance come from that record.
         /// </summary>
-        private string TahsilatFisi2(int tahsilatID)
+        private string TahsilatFisi(int tahsilatID)
         {
             var f = TeslimatIslemi.clsTeslimatIslemleri.Instance.TeslimatCarileri(tahsilatID);
             StringBuilder _sb = new StringBuilder();
