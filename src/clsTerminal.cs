@@ -178,7 +178,7 @@ namespace MIVOBEX
         }
         internal static decimal CheckUpdates(ref string strx, out string MasaustuVersiyonDurumu)
         {
-            decimal guncelmiSurum = new decimal(0);
+            decimal guncelmiSurum = 0;
             XmlTextReader xmlReader = new XmlTextReader(clsTools.GuncellemeAdresi);
             xmlReader.XmlResolver = null;
             string version_1 = "";
@@ -206,9 +206,8 @@ namespace MIVOBEX
             }
             catch (Exception ex)
             {
-                string str = ex.Message;
                 strx = ex.StackTrace;
-                guncelmiSurum = new decimal(-1);
+                guncelmiSurum = -1;
             }
             finally
             {
@@ -252,7 +251,7 @@ namespace MIVOBEX
                 while ((iSize = rStrm.Read(downBuffer, 0, iBufferSize)) > 0)
                 {
                     requestChunck += iSize;
-                    SS.ShowProgress((int)(100 * requestChunck / bytes), "Yeni Sürüm İndiriliyor...");
+                    SS.ShowProgress(100 * requestChunck / bytes, "Yeni Sürüm İndiriliyor...");
                     fs.Write(downBuffer, 0, iSize);
                 }
                 SS.ShowProgress(100, "İndirme Tamamlandı");
