@@ -94,11 +94,11 @@ namespace MIVOBEX
         }
         public static string DeviceName()
         {
-            return GetDeviceID();
+            return System.Net.Dns.GetHostName();
         }
         public static string DeviceID()
         {
-            return System.Net.Dns.GetHostName();
+            return GetDeviceID();
         }
         internal static string GetWirelessStrength()
         {
