@@ -390,12 +390,6 @@ namespace MIVOBEX
                 dt.Load(dr);
 
             }
-            catch (Exception e)
-            {
-                SqlCeException E1 = e as SqlCeException;
-                string Hata = e.Message;
-                throw;
-            }
             finally
             {
                 con.Close();
@@ -428,9 +422,8 @@ namespace MIVOBEX
                 }
                 sonuc = cmd.ExecuteNonQuery() > 0;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string Hata = ex.Message;
             }
             finally
             {
@@ -467,15 +460,8 @@ namespace MIVOBEX
                 // catch.
                 sonuc = Convert.ToInt32(cmd.ExecuteScalar());
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                try
-                {
-                    SqlCeException Exsqlce = (SqlCeException)ex;
-                }
-                catch (Exception)
-                {
-                }
                 sonuc = 0;
             }
             finally
@@ -487,7 +473,7 @@ namespace MIVOBEX
 
         /// <summary>
         /// The result may be the value itself, DBNull for a NULL column, "" when no row comes back,
-        /// or a boxed int 0 after a SQL CE error.
+        /// or a boxed int 0 after any error.
         /// </summary>
         public object CeExecuteScalar(string komut, params KomutArgumanlari_[] arguman)
         {
@@ -515,9 +501,8 @@ namespace MIVOBEX
                     sonuc = "";
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                SqlCeException Exsqlce = ex as SqlCeException;
                 sonuc = 0;
             }
             finally
@@ -552,10 +537,9 @@ namespace MIVOBEX
                 }
                 sonuc = Convert.ToDecimal(cmd.ExecuteScalar());
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 sonuc = 0;
-                SqlCeException Exsqlce = ex as SqlCeException;
             }
             finally
             {
@@ -595,9 +579,8 @@ namespace MIVOBEX
                 }
                 trans.Commit();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                SqlCeException Exsqlce = ex as SqlCeException;
                 sonuc = false;
                 if (trans != null) { trans.Rollback(); }
             }
