@@ -165,19 +165,19 @@ namespace MIVOBEX.TeslimatIslemi
             
         }
 
-        void CariGetir(int p)
+        void CariGetir(int fisID)
         {
             // An empty grid gives fis_id 0, which no customer has.
-            if (!sevkiyatCarileri.Any(x => x.fis_id == p._ToIntegerR()))
+            if (!sevkiyatCarileri.Any(x => x.fis_id == fisID))
                 return;
 
-            if (sevkiyatCarileri.First(x => x.fis_id == p._ToIntegerR()).teslim_edildi)
+            if (sevkiyatCarileri.First(x => x.fis_id == fisID).teslim_edildi)
             {
                 new frmMessagaBox(frmMessagaBox.gelisTipi.Uyari, "Okutulan carinin sevkiyatı tamamlanmıştır.").ShowDialog();
                 return;
             }
 
-            new frmTeslimEdilecekler(sevkiyatCarileri.First(x => x.fis_id == p._ToIntegerR())).ShowDialog();
+            new frmTeslimEdilecekler(sevkiyatCarileri.First(x => x.fis_id == fisID)).ShowDialog();
 
             // Reloads after the item form closes so finished deliveries drop out of the list.
             VeriGetir();
