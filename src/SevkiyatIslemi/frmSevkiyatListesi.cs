@@ -81,8 +81,7 @@ namespace MIVOBEX.SevkiyatIslemi
                 dataGridTableStyle.GridColumnStyles.Add(dataGridTextBoxColumn);
                 num++;
             }
-            DataGridTableStyle dataGridTableStyle2 = dataGridTableStyle;
-            dataGrid1.TableStyles.Add(dataGridTableStyle2);
+            dataGrid1.TableStyles.Add(dataGridTableStyle);
         }
 
         private void menuItem4_Click(object sender, EventArgs e)
@@ -93,30 +92,26 @@ namespace MIVOBEX.SevkiyatIslemi
                 where !x.teslim_edildi
                 select x).Count() > 0)
             {
-                frmMessagaBox frmMessagaBox = new frmMessagaBox(frmMessagaBox.gelisTipi.Uyari,
-                    "Teslimat bekleyen cariler mevcuttur.");
-                frmMessagaBox.ShowDialog();
+                new frmMessagaBox(frmMessagaBox.gelisTipi.Uyari,
+                    "Teslimat bekleyen cariler mevcuttur.").ShowDialog();
                 return;
             }
             // The transfer is refused while this check reports no wireless.
             if (clsTerminal.AslaIzinVerme())
             {
-                frmMessagaBox frmMessagaBox = new frmMessagaBox(frmMessagaBox.gelisTipi.Uyari,
-                    "Wifi bağlantısını sağlayın.");
-                frmMessagaBox.ShowDialog();
+                new frmMessagaBox(frmMessagaBox.gelisTipi.Uyari,
+                    "Wifi bağlantısını sağlayın.").ShowDialog();
                 return;
             }
-            var frmMessagaBox1 = new frmMessagaBox(frmMessagaBox.gelisTipi.Soru_YES_NO,
-                "Gün sonu yapılıp tüm kayıtlar romsise aktarılacaktır.\nOnaylıyor musunuz?");
-            if (frmMessagaBox1.ShowDialog() == DialogResult.Yes)
+            if (new frmMessagaBox(frmMessagaBox.gelisTipi.Soru_YES_NO,
+                "Gün sonu yapılıp tüm kayıtlar romsise aktarılacaktır.\nOnaylıyor musunuz?").ShowDialog() == DialogResult.Yes)
             {
                 clsTeslimatIslemleri.Instance.Aktar();
                 // The grid is reloaded before the confirmation so it shows the state after the
                 // transfer.
                 VeriGetir();
-                frmMessagaBox frmMessagaBox = new frmMessagaBox(frmMessagaBox.gelisTipi.Bilgilendirme,
-                    "Gün sonu yapılmıştır.");
-                frmMessagaBox.ShowDialog();
+                new frmMessagaBox(frmMessagaBox.gelisTipi.Bilgilendirme,
+                    "Gün sonu yapılmıştır.").ShowDialog();
             }
         }
 
