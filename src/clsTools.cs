@@ -306,7 +306,7 @@ namespace MIVOBEX
     {
         public string Komut { get; set; }
         public List<KomutArgumanlari_> KomutArgumanDizisi { get; set; }
-        public CommandType KomtTipi { get; set; }
+        public CommandType KomutTipi { get; set; }
     }
 
     /// <summary>

@@ -231,7 +231,7 @@ FROM            cari left outer join
                 // a parameter.
                 SeviyeList.Add(new TransacsionArgumanlari_()
                 {
-                    KomtTipi = CommandType.Text,
+                    KomutTipi = CommandType.Text,
                     Komut = string.Format("UPDATE LANRERO_{0}_FBASLIK SET TESLIM_EDILDI = @TESLIM_EDILDI WHERE ID = {1}", clsTools.User.firmaBilgileri.FirmaKodu, tModel.fis_id),
                     KomutArgumanDizisi = SeviyeKomutlari
                 });
@@ -293,7 +293,7 @@ FROM            cari left outer join
                 // payment still gets a row, with zero amounts.
                 SeviyeList.Add(new TransacsionArgumanlari_()
                 {
-                    KomtTipi = CommandType.Text,
+                    KomutTipi = CommandType.Text,
                     Komut = string.Format("INSERT INTO LANRERO_{0}_FODEME (FBASLIK_ID, KREDI_KARTI, NAKIT, DURUMU, BAKIYE, BANKA_KODU, HESAP_KODU, CEK_NO, CEK_TARIH, VADE_TARIH, CEK_TUTAR) VALUES (@FBASLIK_ID, @KREDI_KARTI, @NAKIT, 0, @BAKIYE, @BANKA_KODU, @HESAP_KODU, @CEK_NO, @CEK_TARIH, @VADE_TARIH, @CEK_TUTAR)", clsTools.User.firmaBilgileri.FirmaKodu),
                     KomutArgumanDizisi = SeviyeKomutlari
                 });
@@ -310,7 +310,7 @@ FROM            cari left outer join
                     });
                     SeviyeList.Add(new TransacsionArgumanlari_()
                     {
-                        KomtTipi = CommandType.Text,
+                        KomutTipi = CommandType.Text,
                         Komut = string.Format("UPDATE LANRERO_{0}_FSATIR SET SAIT_TESLIM_EDILDI = 1, SAIT_TESLIM_EDILME_ZAMANI = @ZAMAN WHERE ID = {1}", clsTools.User.firmaBilgileri.FirmaKodu, sModel.satir_id),
                         KomutArgumanDizisi = SeviyeKomutlari
                     });
