@@ -237,7 +237,6 @@ FROM            cari left outer join
                 });
                 // A new list is needed here because the header command just queued still holds a
                 // reference to the old one; reusing it would mix parameters from both commands.
-                SeviyeKomutlari = null;
                 SeviyeKomutlari = new List<KomutArgumanlari_>();
                 SeviyeKomutlari.Add(new KomutArgumanlari_()
                 {

@@ -120,7 +120,7 @@ WHERE FB.TUR = 7 AND FB.LOGO_KAYIT_ID > 0 AND TESLIM_EDILDI = 0 ORDER BY 2", cls
                 // The join to lots yields one row per lot. A line with no lot gets LT.ID 0 and stays a
                 // single row; its quantity then comes from the line itself.
                 string sorguIcin = string.Format(@"select FS.BASLIK_ID, FS.ID, REPLACE(MZ.ACIKLAMASI, 'DONDURULMUŞ DANA DÖNER ', ''), ISNULL(LT.ID, 0), LT.LOT_NO, LT.MIKTAR, FS.MIKTAR from LANRERO_{0}_FSATIR AS FS LEFT OUTER JOIN LANRERO_{0}_MALZEME AS MZ ON FS.ITEM_ID = MZ.ID 
-    LEFT OUTER JOIN LANRERO_{0}_SERILOT AS LT ON FS.ID = LT.SATIR_ID WHERE FS.BASLIK_ID IN ({1})", clsTools.User.firmaBilgileri.FirmaKodu, string.Join(",", kayitlar.Select(x => x.sId._ToIntegerR().ToString()).ToList().ToArray()));
+    LEFT OUTER JOIN LANRERO_{0}_SERILOT AS LT ON FS.ID = LT.SATIR_ID WHERE FS.BASLIK_ID IN ({1})", clsTools.User.firmaBilgileri.FirmaKodu, string.Join(",", kayitlar.Select(x => x.sId._ToIntegerR().ToString()).ToArray()));
 
                 foreach (DataRow row in MyConnect.Instance.ExecuteReader(clsTools.YouConnect, sorguIcin, CommandType.Text, new KomutArgumanlari_[0]).Rows)
                 {
